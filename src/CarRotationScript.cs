@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class CarRotationScript : MonoBehaviour
+{
+	public CarRotationScript()
+	{
+	}
+
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+		// One degree per frame, so spin speed follows frame rate.
+		base.transform.Rotate(0f, -1f, 0f);
+	}
+}
