@@ -112,6 +112,7 @@ public class FuelCalculator : MonoBehaviour
 			StopAllCoroutines();
 			flag = false;
 			helptext.SetActive(true);
+			filled = true;
 			textobject.SetActive(true);
 			petrol.SetActive(false);
 		}

@@ -549,7 +549,15 @@ public class GamePlayScript : MonoBehaviour
 
 
     /// <summary>
-    /// val picks the outcome: 3 is a crash, 1 a win and 2 time up. Any other value still shows the
+    /// Kinds of crash passed to SetGameOverWithCrash.
+    /// </summary>
+    public enum StateOfCrash
+    {
+        WithObstacle = 0
+    }
+
+    /// <summary>
+    /// val picks the outcome: 0 is a crash, 1 a win and 2 time up. Any other value still shows the
     /// dialogue and stores the time, but sets no result.
     /// </summary>
     public void SetGameOverWithCrash(int val)
@@ -589,7 +597,7 @@ public class GamePlayScript : MonoBehaviour
 	bool showFlag = false;
 		/*************LOSE CHECK*********/
 
-        if (val == 3)
+        if (val == (int)StateOfCrash.WithObstacle)
         {
             fuelbar.SetActive(false);
 
@@ -760,7 +768,7 @@ public class GamePlayScript : MonoBehaviour
 
 		// Charges 500 only while not parked and only if cash is above 500, so the balance stays
 		// positive. The popup scales to 0.4, Disappear takes it to 0.6, then resetScale hides it.
-		if(PlayerPrefs.GetInt("cash") > 500 && !Parking.Isparked){
+		if(PlayerPrefs.GetInt("cash") > 500 && !Detection.carIsParked){
 			audio.PlayOneShot(sound_crash);
 			deductionMoney.SetActive(true);
 

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// The level result. Update raises Audio_Star once, on the first frame it is shown.
+/// </summary>
+public class GameOverDialog : Dialog
+{
+	public event OnClickEvent Button_Restart_OnClick;
+	public event OnClickEvent Button_MainMenu_OnClick;
+	public event OnClickEvent Button_Next_OnClick;
+	public event OnClickEvent Audio_Star;
+
+	private bool starPlayed;
+
+	public void Update()
+	{
+		if (!starPlayed)
+		{
+			starPlayed = true;
+			Audio_Star();
+		}
+	}
+
+	public void OnGUI()
+	{
+		DrawBackground("Level over");
+		if (DrawButton(0, 3, "Restart"))
+		{
+			Button_Restart_OnClick();
+		}
+		if (DrawButton(1, 3, "Main menu"))
+		{
+			Button_MainMenu_OnClick();
+		}
+		if (DrawButton(2, 3, "Next"))
+		{
+			Button_Next_OnClick();
+		}
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Scales lengths from the 800×480 design screen to the real screen.
+/// </summary>
+public class Utils
+{
+	public static float getX(float x)
+	{
+		return x * Screen.width / 800f;
+	}
+
+	public static float getY(float y)
+	{
+		return y * Screen.height / 480f;
+	}
+}
