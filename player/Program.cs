@@ -39,6 +39,7 @@ public class Player
 	{
 		if (w.Length > 2) return new Vector2(Number(w[1]), Number(w[2]));
 		GameObject g = GameObject.Find(w[1]);
+		if (g == null) throw new ArgumentException("nothing named " + w[1] + " is shown");
 		Camera hcamera = Camera.allCameras.First(c => c.name == "hcamera");
 		return hcamera.WorldToScreenPoint(g.transform.position);
 	}
@@ -99,7 +100,11 @@ public class Player
 		}
 		Player player = new Player(scene, prefs);
 		TextReader input = file != null ? File.OpenText(file) : Console.In;
-		for (string line; (line = input.ReadLine()) != null;) player.Do(line);
+		for (string line; (line = input.ReadLine()) != null;)
+		{
+			try { player.Do(line); }
+			catch (ArgumentException e) { Console.WriteLine(e.Message); }
+		}
 		foreach (var pair in PlayerPrefs.Values) Console.WriteLine("pref " + pair.Key + " = " + pair.Value);
 		return 0;
 	}

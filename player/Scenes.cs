@@ -4,8 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Builds the scenes in code, as the Unity editor would have saved them: objects named, tagged
 /// and wired the way the game's scripts look for them. Levels lie along one road (+z): the two
-/// cars, the fuel behind them, the trailer ahead with the bar past it, and the truck beside the
-/// bar. The on-screen controls lie far above the world, seen only by "hcamera".
+/// cars side by side, the fuel behind the first, the trailer ahead with room for both and the bar
+/// past it, and the truck beside the bar. The on-screen controls lie far above the world, seen only by "hcamera".
 /// </summary>
 public static class Scenes
 {
@@ -81,7 +81,7 @@ public static class Scenes
 		detection.trailer = s.trailer;
 		detection.gps = s.gps;
 		FuelCalculator fuel = root.AddComponent<FuelCalculator>();
-		fuel.petrolvalue = 5;
+		fuel.petrolvalue = 10;
 		fuel.petrol = s.fuel;
 		fuel.petroldialog = s.petrolDialog;
 		fuel.helptext = s.help;
@@ -131,7 +131,7 @@ public static class Scenes
 		s.help = Control("FuelHelp", 0f, 1f);
 		s.help.AddComponent<UnScaledTime>();
 		s.help.SetActive(false);
-		s.helpText = Control("FuelHelpText", 0f, 1f);
+		s.helpText = Control("FuelHelpText", 0f, 1f, s.help);
 		s.helpText.AddComponent<TextMesh>().text = "Fuel refilled: keep an eye on the gauge";
 		s.helpText.AddComponent<HelpString>();
 		s.helpText.SetActive(false);
@@ -147,7 +147,13 @@ public static class Scenes
 		result.AddComponent<SpriteRenderer>();
 		string[] buttons = { "Restart", "Next", "Mainmenu" };
 		GameObject[] children = buttons.Select((b, i) => Control(b, -3f + 3f * i, -2f, result)).ToArray();
-		foreach (GameObject b in children) { b.transform.position += new Vector3(0f, 0f, -0.5f); Box(b, new Vector3(2f, 0.01f, 1f)); b.SetActive(false); }
+		foreach (GameObject b in children)
+		{
+			b.transform.position += new Vector3(0f, 0f, -0.5f);
+			Box(b, new Vector3(2f, 0.01f, 1f));
+			b.AddComponent<SpriteRenderer>().sprite = Art("GamePlay/" + b.name);
+			b.SetActive(false);
+		}
 		gps.Restart = children[0];
 		gps.Next = children[1];
 		gps.Mainmenu = children[2];
@@ -168,10 +174,10 @@ public static class Scenes
 		Box(Make("polySurface43", new Vector3(0f, -0.5f, 0f)), new Vector3(400f, 1f, 600f));
 		Box(Make("bar", new Vector3(0f, 0.75f, 30f), null, "bar"), new Vector3(3f, 1.5f, 0.5f));
 		Box(Make("luggage", new Vector3(5f, 1.3f, 62f), null, "luggage"), new Vector3(2f, 1.5f, 1f));
-		GameObject trailer = s.trailer = gps.trailer = Make("Trailer", new Vector3(0f, 0.5f, 16f));
+		GameObject trailer = s.trailer = gps.trailer = Make("Trailer", new Vector3(-1.5f, 0.5f, 16f));
 		trailer.AddComponent<Rigidbody>().isKinematic = true;
 		trailer.AddComponent<trailer>();
-		Box(Make("Parking", new Vector3(0f, 0.05f, 16f), trailer, "trailerParking"), new Vector3(2.4f, 0.1f, 14f), true);
+		Box(Make("Parking", new Vector3(-1.5f, 0.05f, 16f), trailer, "trailerParking"), new Vector3(6f, 0.1f, 14f), true);
 		GameObject hitch = Make("Hitch", new Vector3(0f, 0.9f, 24f), trailer);
 		Box(hitch, new Vector3(12f, 1f, 1f), true);
 		joints joint = hitch.AddComponent<joints>();
@@ -188,7 +194,7 @@ public static class Scenes
 		switcher.hitchCamera = hitchView;
 		switcher.frontCamera = follow;
 
-		GameObject[] cars = gps.cars = new[] { Vehicle("Car", new Vector3(0f, 0.5f, 0f), false, s), Vehicle("Car2", new Vector3(0f, 0.5f, -7f), false, s) };
+		GameObject[] cars = gps.cars = new[] { Vehicle("Car", new Vector3(0f, 0.5f, 0f), false, s), Vehicle("Car2", new Vector3(-3f, 0.5f, 0f), false, s) };
 		foreach (GameObject c in cars) c.GetComponent<Detection>().cars = cars;
 		smooth.target = cars[0].transform;
 		GameObject arrow = Make("Arrow", new Vector3(0f, 3f, 0f), cars[0]);

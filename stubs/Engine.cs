@@ -18,7 +18,7 @@ namespace UnityEngine
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static int frameCount;
 		internal static int pendingLevel = -1;
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<Tuple<Type, string, int>, MethodInfo> methods = new Dictionary<Tuple<Type, string, int>, MethodInfo>();
 
 		/// <summary>Scene builders by index, for Application.LoadLevel.</summary>
 		public static readonly Dictionary<int, Action> Scenes = new Dictionary<int, Action>();
@@ -44,7 +44,7 @@ namespace UnityEngine
 
 		static MethodInfo Find(Type type, string name, int args)
 		{
-			string key = type.FullName + "." + name + "/" + args;
+			Tuple<Type, string, int> key = Tuple.Create(type, name, args);
 			MethodInfo m;
 			if (!methods.TryGetValue(key, out m))
 			{

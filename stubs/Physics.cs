@@ -33,13 +33,6 @@ namespace UnityEngine
 		}
 
 		internal abstract void Bounds(out Vector3 min, out Vector3 max);
-
-		internal bool Contains(Vector3 p)
-		{
-			Vector3 min, max;
-			Bounds(out min, out max);
-			return p.x > min.x && p.x < max.x && p.y > min.y && p.y < max.y && p.z > min.z && p.z < max.z;
-		}
 	}
 
 	public class BoxCollider : Collider
@@ -52,9 +45,11 @@ namespace UnityEngine
 		{
 			min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
 			max = -min;
+			Vector3 position = transform.position, scale = transform.lossyScale;
+			Quaternion rotation = transform.rotation;
 			for (int i = 0; i < 8; i++)
 			{
-				Vector3 c = transform.TransformPoint(center + Vector3.Scale(size / 2f, new Vector3(i % 2 * 2 - 1, i / 2 % 2 * 2 - 1, i / 4 * 2 - 1)));
+				Vector3 c = position + rotation * Vector3.Scale(scale, center + Vector3.Scale(size / 2f, new Vector3(i % 2 * 2 - 1, i / 2 % 2 * 2 - 1, i / 4 * 2 - 1)));
 				min = new Vector3(Math.Min(min.x, c.x), Math.Min(min.y, c.y), Math.Min(min.z, c.z));
 				max = new Vector3(Math.Max(max.x, c.x), Math.Max(max.y, c.y), Math.Max(max.z, c.z));
 			}
@@ -134,10 +129,11 @@ namespace UnityEngine
 			hit = new RaycastHit();
 			direction = direction.normalized;
 			float best = distance;
-			foreach (Collider c in Solid().Where(c => !c.Contains(origin)))
+			foreach (Collider c in Solid())
 			{
 				Vector3 min, max;
 				c.Bounds(out min, out max);
+				if (origin.x > min.x && origin.x < max.x && origin.y > min.y && origin.y < max.y && origin.z > min.z && origin.z < max.z) continue;
 				float near = 0f, far = best;
 				float[] o = { origin.x, origin.y, origin.z }, d = { direction.x, direction.y, direction.z };
 				float[] lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };
@@ -176,13 +172,16 @@ namespace UnityEngine
 				t.position += body.velocity * dt;
 			}
 			List<Collider> all = Solid();
+			Vector3[] min = new Vector3[all.Count], max = new Vector3[all.Count];
+			Rigidbody[] bodies = all.Select(c => c.attachedRigidbody).ToArray();
+			for (int i = 0; i < all.Count; i++) all[i].Bounds(out min[i], out max[i]);
 			HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-					if (ra == rb || !Overlap(a, b)) continue;
+					Rigidbody ra = bodies[i], rb = bodies[j];
+					if (ra == rb || !(min[i].x < max[j].x && min[j].x < max[i].x && min[i].y < max[j].y && min[j].y < max[i].y && min[i].z < max[j].z && min[j].z < max[i].z)) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!trigger && !(ra && !ra.isKinematic) && !(rb && !rb.isKinematic)) continue;
 					Tuple<Collider, Collider> pair = Tuple.Create(a, b);
@@ -214,14 +213,6 @@ namespace UnityEngine
 			if (r && r.gameObject != c.gameObject) to.Add(r.gameObject);
 			foreach (MonoBehaviour m in to.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => m.enabled && !m.destroyed).ToList())
 				Engine.Call(m, message, value);
-		}
-
-		static bool Overlap(Collider a, Collider b)
-		{
-			Vector3 amin, amax, bmin, bmax;
-			a.Bounds(out amin, out amax);
-			b.Bounds(out bmin, out bmax);
-			return amin.x < bmax.x && bmin.x < amax.x && amin.y < bmax.y && bmin.y < amax.y && amin.z < bmax.z && bmin.z < amax.z;
 		}
 	}
 }
