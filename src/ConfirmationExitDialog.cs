@@ -10,14 +10,6 @@ public class ConfirmationExitDialog : Dialog
 
 	public void OnGUI()
 	{
-		DrawBackground("Exit to main menu?");
-		if (DrawButton(0, 2, "Yes"))
-		{
-			Exit_Button_Yes_OnClick();
-		}
-		if (DrawButton(1, 2, "No"))
-		{
-			Exit_Button_No_OnClick();
-		}
+		Draw("Exit to main menu?", new string[] { "Yes", "No" }, Exit_Button_Yes_OnClick, Exit_Button_No_OnClick);
 	}
 }

@@ -10,14 +10,6 @@ public class ConfirmationRestartDialog : Dialog
 
 	public void OnGUI()
 	{
-		DrawBackground("Restart level?");
-		if (DrawButton(0, 2, "Yes"))
-		{
-			Restart_Button_Yes_OnClick();
-		}
-		if (DrawButton(1, 2, "No"))
-		{
-			Restart_Button_No_OnClick();
-		}
+		Draw("Restart level?", new string[] { "Yes", "No" }, Restart_Button_Yes_OnClick, Restart_Button_No_OnClick);
 	}
 }

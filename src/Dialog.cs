@@ -33,7 +33,7 @@ public class Dialog
 	/// <summary>
 	/// The background covers design (220, 120, 360, 240); the title sits at its top.
 	/// </summary>
-	protected void DrawBackground(string title)
+	private void DrawBackground(string title)
 	{
 		GUI.skin = skin_button;
 		GUI.DrawTexture(new Rect(Utils.getX(220), Utils.getY(120), Utils.getX(360), Utils.getY(240)), background);
@@ -41,11 +41,19 @@ public class Dialog
 	}
 
 	/// <summary>
-	/// Button index of count in a row centred on design x 400 at y 280, each 100×40 with 10 between.
+	/// The background, then a row of buttons centred on design x 400 at y 280, each 100×40 with 10
+	/// between; a click raises the button's event.
 	/// </summary>
-	protected bool DrawButton(int index, int count, string text)
+	protected void Draw(string title, string[] texts, params OnClickEvent[] events)
 	{
-		float x = 400 - count * 55 + index * 110 + 5;
-		return GUI.Button(new Rect(Utils.getX(x), Utils.getY(280), Utils.getX(100), Utils.getY(40)), text);
+		DrawBackground(title);
+		for (int i = 0; i < texts.Length; i++)
+		{
+			float x = 400 - texts.Length * 55 + i * 110 + 5;
+			if (GUI.Button(new Rect(Utils.getX(x), Utils.getY(280), Utils.getX(100), Utils.getY(40)), texts[i]))
+			{
+				events[i]();
+			}
+		}
 	}
 }

@@ -23,18 +23,6 @@ public class GameOverDialog : Dialog
 
 	public void OnGUI()
 	{
-		DrawBackground("Level over");
-		if (DrawButton(0, 3, "Restart"))
-		{
-			Button_Restart_OnClick();
-		}
-		if (DrawButton(1, 3, "Main menu"))
-		{
-			Button_MainMenu_OnClick();
-		}
-		if (DrawButton(2, 3, "Next"))
-		{
-			Button_Next_OnClick();
-		}
+		Draw("Level over", new string[] { "Restart", "Main menu", "Next" }, Button_Restart_OnClick, Button_MainMenu_OnClick, Button_Next_OnClick);
 	}
 }

@@ -11,18 +11,6 @@ public class GamePauseDialog : Dialog
 
 	public void OnGUI()
 	{
-		DrawBackground("Paused");
-		if (DrawButton(0, 3, "Resume"))
-		{
-			Button_Resume_OnClick();
-		}
-		if (DrawButton(1, 3, "Restart"))
-		{
-			Button_Restart_OnClick();
-		}
-		if (DrawButton(2, 3, "Main menu"))
-		{
-			Button_MainMenu_OnClick();
-		}
+		Draw("Paused", new string[] { "Resume", "Restart", "Main menu" }, Button_Resume_OnClick, Button_Restart_OnClick, Button_MainMenu_OnClick);
 	}
 }

@@ -10,14 +10,6 @@ public class UnlockCarDialog : Dialog
 
 	public void OnGUI()
 	{
-		DrawBackground("Unlock this car?");
-		if (DrawButton(0, 2, "Yes"))
-		{
-			UnlockCar_Yes_OnClick();
-		}
-		if (DrawButton(1, 2, "No"))
-		{
-			UnlockCar_No_OnClick();
-		}
+		Draw("Unlock this car?", new string[] { "Yes", "No" }, UnlockCar_Yes_OnClick, UnlockCar_No_OnClick);
 	}
 }

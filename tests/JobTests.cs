@@ -113,6 +113,7 @@ public class JobTests
 		Assert.Contains("text FuelHelpText", g.Screen);
 		Assert.True(Time.timeScale < 0.5f);
 		g.Run("wait 35");
+		Assert.Contains("] active", g.log.ToString());
 		Assert.Contains("sprite PetrolDialog", g.Screen);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(3, Game.Play.fuelbar.transform.Cast<Transform>().Count(s => !s.gameObject.activeSelf));
