@@ -74,8 +74,6 @@ namespace UnityEngine
 		public Collider collider;
 		public Vector3 point;
 		public float distance;
-		public Transform transform { get { return collider ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
 	}
 
 	public struct ContactPoint
@@ -89,12 +87,10 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 		public ContactPoint[] contacts;
 	}
 
-	public struct SoftJointLimit { public float limit; public float bounciness; public float spring; public float damper; }
+	public struct SoftJointLimit { public float limit; }
 
 	public class CharacterJoint : Component
 	{

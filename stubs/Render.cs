@@ -51,18 +51,18 @@ namespace UnityEngine
 	public class GUIStyleState
 	{
 		public Texture2D background = new Texture2D();
-		public Color textColor = Color.black;
+		public Color textColor;
 	}
 
 	public class GUIStyle
 	{
-		public GUIStyleState normal = new GUIStyleState(), active = new GUIStyleState(), hover = new GUIStyleState();
+		public GUIStyleState normal = new GUIStyleState(), active = new GUIStyleState();
 		public int fontSize;
 	}
 
 	public class GUISkin : Object
 	{
-		public GUIStyle button = new GUIStyle(), label = new GUIStyle(), box = new GUIStyle();
+		public GUIStyle button = new GUIStyle(), label = new GUIStyle();
 		public GUISkin() { }
 		internal GUISkin(string path) { name = path; }
 	}
@@ -103,8 +103,7 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Rect rect { get; private set; }
-		public Texture2D texture { get; private set; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, name = texture.name }; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { rect = rect, name = texture.name }; }
 	}
 
 	public class Renderer : Behaviour { }
