@@ -122,8 +122,7 @@ namespace UnityEngine
 				GameObject g = o as GameObject;
 				if (g != null)
 				{
-					foreach (Transform t in g.GetComponentsInChildren<Transform>().Concat(g.transform.children)) t.gameObject.destroyed = true;
-					g.destroyed = true;
+					MarkDestroyed(g);
 					g.transform.SetParentKeepLocal(null);
 				}
 				else
@@ -135,6 +134,13 @@ namespace UnityEngine
 			pendingDestroy.Clear();
 			objects.RemoveAll(g => g.destroyed);
 			if (pendingLevel >= 0) LoadScene(pendingLevel);
+		}
+
+		/// <summary>The object and all below it, active or not.</summary>
+		static void MarkDestroyed(GameObject g)
+		{
+			g.destroyed = true;
+			foreach (Transform child in g.transform.children) MarkDestroyed(child.gameObject);
 		}
 
 		/// <summary>Clears the scene and runs the builder registered for the index.</summary>
