@@ -462,7 +462,9 @@ public class CarController : MonoBehaviour
 					this.apply_gas = false;
 				}
 			}
-			// Gas wins over brake. Reverse gear only flips the sign of the power.
+			// Gas wins over brake. Reverse gear only flips the sign of the power. The centre of mass
+			// is back at its normal value unless the brake branch below swaps it.
+			base.rigidbody.centerOfMass = this.Center_of_Mass;
 			if (this.apply_gas)
 			{
 				this.gas.transform.localRotation = Quaternion.Euler(65f, 180f, 0f);

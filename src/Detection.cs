@@ -124,7 +124,7 @@ public class Detection : MonoBehaviour {
                                     Destroy(gameObject.GetComponent<Rigidbody>());
                                     gameObject.rigidbody.isKinematic = true;
                                     parking = GameObject.FindGameObjectWithTag("trailerParking");
-                                    if (GamePlayScript.Counter == 0)
+                                    if (GamePlayScript.Counter == 1)
                                     {
                                         parking.transform.localPosition = new Vector3(.1058821f, -0.1341213f, -2.082246f);
                                     }

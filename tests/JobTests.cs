@@ -29,11 +29,13 @@ public class JobTests
 		float forward = Game.Driven.z;
 		Assert.InRange(forward, 3f, 15f);
 		Assert.True(Game.Script<CarController>().carIdle_audio.pitch > 1.3f);
+		Game.Script<CarController>().Center_of_Mass_Break = new Vector3(0f, -1f, 0f);
 		g.Run(Game.Brake).Run("wait 0.1");
 		Assert.Contains("speed 0.0 m/s", g.Screen);
 		float stopped = Game.Driven.z;
 		g.Run(Game.Gear).Run("press Gas", "wait 2", "release");
 		Assert.True(Game.Driven.z < stopped - 3f);
+		Assert.Equal(0f, GamePlayScript.selectedCar.rigidbody.centerOfMass.y);
 	}
 
 	[Fact]
@@ -55,6 +57,7 @@ public class JobTests
 		GameObject[] cars = Game.Play.cars;
 		g.ParkCar(3.5f);
 		Assert.Equal("parked", cars[0].name);
+		Assert.Equal(-2.08f, GameObject.FindGameObjectWithTag("trailerParking").transform.localPosition.z, 2);
 		Assert.Equal("Car", cars[1].name);
 		Assert.Same(cars[1], GamePlayScript.selectedCar);
 		Assert.Same(cars[1].transform, Game.Find("FollowCamera").GetComponent<SmoothFollow>().target);
