@@ -162,10 +162,6 @@ public class CarController : MonoBehaviour
 
 	private bool touchDown;
 
-	public CarController()
-	{
-	}
-
 	private void Start()
 	{
 		CarController.IsDialogeShow = false;
@@ -191,18 +187,15 @@ public class CarController : MonoBehaviour
 		// Each control keeps its depth and height but moves to a fixed, scaled offset from the
 		// right screen edge. The world point is turned into a screen point, its x is replaced, and
 		// it is turned back.
-		Vector3 vector = Camera.main.WorldToScreenPoint(this.gas.transform.position);
-		vector.x = (float)Screen.width - Utils.getX(70f);
-		Vector3 position = Camera.main.ScreenToWorldPoint(vector);
-		this.gas.transform.position = position;
-		vector = Camera.main.WorldToScreenPoint(this.breakpad.transform.position);
-		vector.x = (float)Screen.width - Utils.getX(180f);
-		position = Camera.main.ScreenToWorldPoint(vector);
-		this.breakpad.transform.position = position;
-		vector = Camera.main.WorldToScreenPoint(GameObject.Find("gear").transform.position);
-		vector.x = (float)Screen.width - Utils.getX(80f);
-		position = Camera.main.ScreenToWorldPoint(vector);
-		GameObject.Find("gear").transform.position = position;
+		Vector3 screenPoint = Camera.main.WorldToScreenPoint(this.gas.transform.position);
+		screenPoint.x = Screen.width - Utils.getX(70f);
+		this.gas.transform.position = Camera.main.ScreenToWorldPoint(screenPoint);
+		screenPoint = Camera.main.WorldToScreenPoint(this.breakpad.transform.position);
+		screenPoint.x = Screen.width - Utils.getX(180f);
+		this.breakpad.transform.position = Camera.main.ScreenToWorldPoint(screenPoint);
+		screenPoint = Camera.main.WorldToScreenPoint(GameObject.Find("gear").transform.position);
+		screenPoint.x = Screen.width - Utils.getX(80f);
+		GameObject.Find("gear").transform.position = Camera.main.ScreenToWorldPoint(screenPoint);
 		// If several cameras are named "hcamera", the last one wins. If none is, hcamera stays
 		// null and Update throws when it builds a ray.
 		for (int i = 0; i < Camera.allCameras.Length; i++)
@@ -487,7 +480,7 @@ public class CarController : MonoBehaviour
 				this.brake = base.rigidbody.mass * this.Brake;
 			}
 			// For example, 0.6 × enginePower 30 gives 18 motor torque per driven wheel.
-			this.power *= this.enginePower * 1f;
+			this.power *= this.enginePower;
 			// A missing "steering" key reads as 0, so the steer field is used by default.
 			// Otherwise tilt steers: acceleration.x of ±1 gives ±20 degrees.
 			if (PlayerPrefs.GetInt("steering") == 0)

@@ -9,10 +9,6 @@ public class CarDestination : MonoBehaviour
 
 	public SpriteRenderer sp;
 
-	public CarDestination()
-	{
-	}
-
 	private void Start()
 	{
 		this.sp = base.transform.GetComponentInChildren<SpriteRenderer>();

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class CarRotationScript : MonoBehaviour
 {
-	public CarRotationScript()
-	{
-	}
-
 	private void Start()
 	{
 	}

@@ -32,7 +32,6 @@ public class Detection : MonoBehaviour {
 	void Start () {
 		Counter = 0;
 		carIsParked = false;
-        layerMask = layerMask;
 		startDetection = false;
 		start = Time.time;
 		loading1=(Texture2D)Resources.Load("GamePlay/loading1",typeof(Texture2D));

@@ -29,7 +29,7 @@ public class EnumScript : MonoBehaviour {
 	}
 
 	void Update () {
-		myEnumValues=(int)Random.Range(0,7);
+		myEnumValues=Random.Range(0,7);
 
 		switch (myEnumValues) {
 		case (int)Day.sat:

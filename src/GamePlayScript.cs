@@ -177,7 +177,7 @@ public class GamePlayScript : MonoBehaviour
         prefab_game_timer.AddComponent("GameTimer");
         // Cloned while the template is still active, so the clone runs. The templates are switched
         // off right after.
-        gameTimer = CreateGameTimer((250));
+        gameTimer = CreateGameTimer(250);
 
         prefab_game_timer.SetActive(false);
 		prefab_timer.SetActive(false);
@@ -666,7 +666,6 @@ public class GamePlayScript : MonoBehaviour
         {
             fuelbar.SetActive(false);
 
-            isGameOver = true;
             isGameOver = true;
             selectedCar.GetComponent("CarController").SendMessage("isGameStarted", false);
 
