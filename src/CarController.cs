@@ -231,21 +231,21 @@ public class CarController : MonoBehaviour
 		this.soundPlay = true;
 	}
 
-	public void isGameStarted(bool temp)
+	public void isGameStarted(bool started)
 	{
-		this.isGameStart = temp;
+		this.isGameStart = started;
 	}
 
 	private void Update()
 	{
 		// Truncated to whole seconds, so the help shows from second 4 and hides from second 7
 		// onward.
-		int num = (int)Time.timeSinceLevelLoad;
-		if (num == 4)
+		int seconds = (int)Time.timeSinceLevelLoad;
+		if (seconds == 4)
 		{
 			this.HelpDialog.SetActive(true);
 		}
-		if (num == 7)
+		if (seconds == 7)
 		{
 			this.HelpDialog.SetActive(false);
 		}
@@ -271,7 +271,7 @@ public class CarController : MonoBehaviour
 			// between frames.
 			this.power = 0f;
 			this.brake = 0f;
-			int num2 = 0;
+			int touchIndex = 0;
 			Touch touch;
 			int touchCount = Input.touchCount;
 			// On a phone, lifting every finger clears both pedals, even if the finger left the
@@ -309,7 +309,7 @@ public class CarController : MonoBehaviour
 						}
 						if (this.hit.collider.gameObject.name == "ok")
 						{
-							FuelCalculator.temp = 4;
+							FuelCalculator.drainedSteps = 4;
 						}
 					}
 					// Brake and gear react only on press-down, so holding the button does not flip
@@ -370,9 +370,9 @@ public class CarController : MonoBehaviour
 			else
 			{
 				// First pass: handle begin and end events for every touch.
-				while (num2 < touchCount && !this.isGameOver)
+				while (touchIndex < touchCount && !this.isGameOver)
 				{
-					touch = Input.GetTouch(num2);
+					touch = Input.GetTouch(touchIndex);
 					this.ray = this.hcamera.ScreenPointToRay(touch.position);
 					if (Physics.Raycast(this.ray, out this.hit))
 					{
@@ -391,7 +391,7 @@ public class CarController : MonoBehaviour
 							}
 							if (this.hit.collider.gameObject.name == "ok")
 							{
-								FuelCalculator.temp = 4;
+								FuelCalculator.drainedSteps = 4;
 							}
 							if (this.hit.collider.gameObject.name == "Break")
 							{
@@ -420,22 +420,22 @@ public class CarController : MonoBehaviour
 							trailer.Race = false;
 						}
 					}
-					num2++;
+					touchIndex++;
 				}
 				this.touchDown = false;
-				num2 = 0;
+				touchIndex = 0;
 				// Second pass: throttle counts as held while any current touch rests on Gas,
 				// whatever its phase.
-				while (num2 < touchCount && !this.isGameOver)
+				while (touchIndex < touchCount && !this.isGameOver)
 				{
-					touch = Input.GetTouch(num2);
+					touch = Input.GetTouch(touchIndex);
 					this.ray = this.hcamera.ScreenPointToRay(touch.position);
 					if (Physics.Raycast(this.ray, out this.hit) && this.hit.collider.gameObject.name == "Gas")
 					{
 						this.touchDown = true;
 						break;
 					}
-					num2++;
+					touchIndex++;
 				}
 				// Past pitch 1.4 neither branch runs, so apply_gas keeps its earlier value.
 				if (this.carIdle_audio.isPlaying && this.touchDown)

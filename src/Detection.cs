@@ -44,9 +44,9 @@ public class Detection : MonoBehaviour {
         if (!GamePlayScript.isCrashed && !GamePlayScript.isGameOver && !GamePlayScript.isGamePaused)
         {
             // The ray runs along the car's local down axis, so it follows the car's tilt.
-            Vector3 forward = transform.TransformDirection(Vector3.up);
+            Vector3 up = transform.TransformDirection(Vector3.up);
             startDetection = false;
-            if (Physics.Raycast(transform.position, -forward, out hit, 2000))
+            if (Physics.Raycast(transform.position, -up, out hit, 2000))
             {
               
                 if (hit.collider.name == "Parking" && !GamePlayScript.isCrashed && !GamePlayScript.isGameOver)
@@ -104,7 +104,7 @@ public class Detection : MonoBehaviour {
                                 {
                                     // Counts loaded cars; the truck takes over once this equals
                                     // cars.Length.
-                                    GamePlayScript.tempForTruck++;
+                                    GamePlayScript.loadedCars++;
                                     // Cars are marked by name: this one becomes "parked" and the
                                     // next in the array becomes "Car".
                                     cars[GamePlayScript.Counter].name = "parked";
@@ -134,7 +134,7 @@ public class Detection : MonoBehaviour {
                                         GamePlayScript.Counter++;
                                     }
                                 }
-                                if (GamePlayScript.tempForTruck == cars.Length)
+                                if (GamePlayScript.loadedCars == cars.Length)
                                 {
                                     this.trailer.rigidbody.isKinematic = false;
                                     if(!IsGameOverBeforeTruck)

@@ -18,12 +18,12 @@ public class FuelCalculator : MonoBehaviour
 	private float FuelCounter = 0f;
 	private bool FuelReset = false;
 	public float FuelInLiters;
-	private bool flag = false;
+	private bool isMeterRunning = false;
 	private bool gameOver = false;
     private AudioClip grabsound;
     private AudioClip fuelwarning;
     int counter = 0;
-    public static int temp=0;
+    public static int drainedSteps=0;
 	public GameObject[] controls;
 	public static bool filled = false;
 	bool IsTimeScale;
@@ -32,7 +32,7 @@ public class FuelCalculator : MonoBehaviour
 
 	void Start()
 	{
-		temp = 0;
+		drainedSteps = 0;
 		filled = false;
 		FuelReset = false;
 		grabsound = (AudioClip)Resources.Load ("Sounds/FUEL GRABB", typeof(AudioClip));
@@ -69,26 +69,26 @@ public class FuelCalculator : MonoBehaviour
 		}
 		
 		if ((Mathf.Abs(Wc.rpm) > 0.5f)&&!GamePlayScript.isGamePaused && !GamePlayScript.isGameOver && !GamePlayScript.isCrashed) {
-			// flag keeps only one FuelMeter running; each step clears it so the next Update can
-			// start the following step.
-			if (FuelInLiters > FuelCounter && FuelCounter <FuelValues[counter]&& !flag) {
+			// isMeterRunning keeps only one FuelMeter running; each step clears it so the next Update
+			// can start the following step.
+			if (FuelInLiters > FuelCounter && FuelCounter <FuelValues[counter]&& !isMeterRunning) {
 
                 StartCoroutine(FuelMeter(FuelValues[counter]));
-                flag = true;
+                isMeterRunning = true;
 			}
 		
 		}
 
-		// temp counts drained steps since the last pickup: the third step shows the refill dialog
-		// and freezes time, the fourth hides it again.
-		if(temp==3)
+		// drainedSteps counts the steps since the last pickup: the third step shows the refill
+		// dialog and freezes time, the fourth hides it again.
+		if(drainedSteps==3)
 		{
 		petroldialog.SetActive(true);
 		CarController.IsDialogeShow=true;
 		gameObject.transform.GetComponent<Rotation>().enabled=false;
 		Time.timeScale=0f;
 		}
-		if(temp == 4)
+		if(drainedSteps == 4)
 		{
 			petroldialog.SetActive(false);
 			CarController.IsDialogeShow=false;
@@ -105,12 +105,12 @@ public class FuelCalculator : MonoBehaviour
 			IsTimeScale = true;
 			FuelCounter = 0;
 			counter=0;
-            temp = 0;
+            drainedSteps = 0;
             audio.PlayOneShot(grabsound);
 			ActiveAllValues();
 			// Stopping the running step means the next drain starts over from FuelValues[0].
 			StopAllCoroutines();
-			flag = false;
+			isMeterRunning = false;
 			helptext.SetActive(true);
 			filled = true;
 			textobject.SetActive(true);
@@ -138,14 +138,14 @@ public class FuelCalculator : MonoBehaviour
 			yield return new WaitForSeconds(petrolvalue);
 			FuelCounter=FuelValues[counter];
 			FuelSelection[counter].SetActive(false);
-			temp++;
+			drainedSteps++;
 			if(counter < FuelValues.Length-1)
 			counter=counter+1;
 			else
 			{if( !GamePlayScript.isGameOver && !GamePlayScript.isGamePaused)
                 GameObject.FindGameObjectWithTag("GamePlay").SendMessage("SetGameOverWithCrash", (int)GamePlayScript.StateOfCrash.WithObstacle);
 			}
-			flag = false;
+			isMeterRunning = false;
 
 		}
 	}

@@ -129,7 +129,7 @@ public class GamePlayScript : MonoBehaviour
         fuelbar.SetActive(true);
         // Static fields outlive a scene load, so each start or restart clears them explicitly.
         Counter = 0;
-        tempForTruck = 0;
+        loadedCars = 0;
         truckSet = false;
         luggageColl.rotateCam = false;
         level = Application.loadedLevel;
@@ -267,7 +267,7 @@ public class GamePlayScript : MonoBehaviour
     GameObject car;
     public GameObject[] trucks;
     public static bool truckSet;
-    public static int tempForTruck;
+    public static int loadedCars;
     /// <summary>
     /// Makes the truck the driven vehicle and parents this object to it, so this transform follows
     /// the truck.
@@ -572,26 +572,27 @@ public class GamePlayScript : MonoBehaviour
 		PlayerPrefs.SetInt("ss", secs % 60);
 		Handheld.Vibrate();
 
-        // Example for scene 4 finished in 18 s: p = 100 and q = (30 - 18) / 60 * 100 = 20, so
-        // formula = 120 + carscore. q goes negative once the time exceeds the worst time.
-        int p = (Application.loadedLevel - 3) * 100;
-        float q = ((Level_WorstTime[Application.loadedLevel - 4] - secs) / 60.0f) * 100;
-        int r = PlayerPrefs.GetInt("carscore");
-        int[] arr = { 25, 50, 100, 100, 100, 100 };
+        // Example for scene 4 finished in 18 s: levelScore = 100 and timeBonus = (30 - 18) / 60 * 100
+        // = 20, so formula = 120 + carscore. timeBonus goes negative once the time exceeds the worst
+        // time.
+        int levelScore = (Application.loadedLevel - 3) * 100;
+        float timeBonus = ((Level_WorstTime[Application.loadedLevel - 4] - secs) / 60.0f) * 100;
+        int carScore = PlayerPrefs.GetInt("carscore");
+        int[] lifeBonus = { 25, 50, 100, 100, 100, 100 };
 
         // The first five levels, scenes 4 to 8, get no life bonus.
         if (Application.loadedLevel - 4 <= 4)
         {
-            formula = p + (int)q + r;
+            formula = levelScore + (int)timeBonus + carScore;
         }
         else
         {
             // Bonus by lives left: 25 for one, 50 for two, 100 for three or more. With no lives
-            // left the one-life bonus still applies. arr covers up to six lives.
+            // left the one-life bonus still applies. lifeBonus covers up to six lives.
             if (life > 0)
-                formula = p + (int)q + arr[life - 1] + r;
+                formula = levelScore + (int)timeBonus + lifeBonus[life - 1] + carScore;
             else
-                formula = p + (int)q + arr[0] + r;
+                formula = levelScore + (int)timeBonus + lifeBonus[0] + carScore;
         }
 		
 	bool showFlag = false;

@@ -98,9 +98,9 @@ public class joints : MonoBehaviour {
 
 
 
-    void Active(bool temp)
+    void Active(bool active)
     {
-        transform.gameObject.SetActive(temp);
+        transform.gameObject.SetActive(active);
     }
 
 
