@@ -21,7 +21,7 @@ public class CollisionDetection : MonoBehaviour {
 				(contact.otherCollider.tag == "bar") && !GamePlayScript.isGameOver)) {
 				GameObject gameController = GameObject.FindGameObjectWithTag ("GamePlay");
 				GamePlayScript controllerScript = gameController.GetComponent<GamePlayScript>();
-				controllerScript.SetGameOverWithCrash(0);
+				controllerScript.SetGameOverWithCrash((int)GamePlayScript.StateOfCrash.WithObstacle);
 				collided = true;
 				break;
 			}

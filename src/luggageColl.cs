@@ -37,7 +37,7 @@ public class luggageColl : MonoBehaviour
             {
                 GameObject p = GameObject.FindGameObjectWithTag("GamePlay");
                 GamePlayScript s = p.GetComponent<GamePlayScript>();
-                s.SetGameOverWithCrash(0);
+                s.SetGameOverWithCrash((int)GamePlayScript.StateOfCrash.WithObstacle);
               audio.PlayOneShot(crash);
               // This static flag is shared by every instance and is never reset here.
               rotateCam = true;

@@ -22,7 +22,7 @@ public class truckColission : MonoBehaviour {
                         Debug.Log(contact.otherCollider.name);
 						      GameObject p = GameObject.FindGameObjectWithTag("GamePlay");
 									GamePlayScript s = p.GetComponent<GamePlayScript>();
-                  s.SetGameOverWithCrash(0);
+                  s.SetGameOverWithCrash((int)GamePlayScript.StateOfCrash.WithObstacle);
                    break;
                 }
 				}
@@ -41,7 +41,7 @@ public class truckColission : MonoBehaviour {
 
                 GameObject p = GameObject.FindGameObjectWithTag("GamePlay");
                 GamePlayScript s = p.GetComponent<GamePlayScript>();
-                s.SetGameOverWithCrash(0);
+                s.SetGameOverWithCrash((int)GamePlayScript.StateOfCrash.WithObstacle);
                 collided = true;
                 break;
             }
